@@ -1,11 +1,9 @@
-// Stand-in for the BepInEx mod loader: the plugin attribute, the plugin base class and log
-// sources, which are heard on the console only once they are in Logger.Sources.
+// Stand-in for the BepInEx mod loader; a log source is heard only once it is in Logger.Sources.
 using System;
 using System.Collections.Generic;
 
 namespace BepInEx
 {
-    [AttributeUsage(AttributeTargets.Class)]
     public class BepInPlugin(string GUID, string Name, string Version) : Attribute
     {
         public string GUID { get; } = GUID;
@@ -27,8 +25,5 @@ namespace BepInEx.Logging
         }
     }
 
-    public static class Logger
-    {
-        public static readonly List<ManualLogSource> Sources = new();
-    }
+    public static class Logger { public static readonly List<ManualLogSource> Sources = new(); }
 }

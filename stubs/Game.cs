@@ -1,8 +1,6 @@
-// Stand-in for the game's classes that the plugin patches and reads: the Scolo spawner, the
-// enemy and its own AI tick, the manager that knows the player, the brain, the building piece.
+// Stand-in for the game's classes that the plugin patches and reads.
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UltimateSurvival;
 using UnityEngine;
 
@@ -13,7 +11,6 @@ public class ScoloManager : MonoBehaviour
     // How many creatures the spawner's own Start spawns.
     public int Count = 2;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public void Start() => SpawnScolo(Count);
 
     public void SpawnScolo(int count)
@@ -39,7 +36,6 @@ public class EnemyAI : MonoBehaviour
     public AIBrain brain;
 
     // The game's own AI tick: head for the player unless the destination can't be reached.
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public void Update()
     {
         if (!CantReachDestination)

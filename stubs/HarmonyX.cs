@@ -1,5 +1,4 @@
-// Stand-in for HarmonyX's Harmony.CreateAndPatchAll(Type), which Lib.Harmony lacks:
-// it patches the given class for real through Lib.Harmony.
+// Stand-in for HarmonyX's Harmony.CreateAndPatchAll(Type): patches through Lib.Harmony.
 using System;
 
 namespace HarmonyLib

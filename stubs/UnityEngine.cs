@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: a scene of live objects, game objects whose AddComponent runs
-// the component's Awake, components that share their game object's transform, and vectors.
+// Stand-in for the Unity engine: a scene of live objects, game objects, components, vectors.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -26,7 +25,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new()
         {
             var component = new T { gameObject = this };
-            typeof(T).GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, null);
+            typeof(T).GetMethod("Awake", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(component, null);
             return component;
         }
     }
@@ -45,14 +44,11 @@ namespace UnityEngine
     public record struct Vector3(float x, float y, float z)
     {
         public float sqrMagnitude => x * x + y * y + z * z;
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
         public override string ToString() => $"({x}, {y}, {z})";
     }
 }
 
-namespace UnityEngine.AI
-{
-    // Only so that the plugin's using of this namespace resolves.
-    public class NavMeshAgent : Component { }
-}
+// Only so that the plugin's using of this namespace resolves.
+namespace UnityEngine.AI { public class NavMeshAgent { } }
