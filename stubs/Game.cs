@@ -8,7 +8,6 @@ public class GeneralManager : MonoBehaviour { public GameObject Player; }
 
 public class ScoloManager : MonoBehaviour
 {
-    // How many creatures the spawner's own Start spawns.
     public int Count = 2;
 
     public void Start() => SpawnScolo(Count);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a scene of live objects, game objects, components, vectors.
+// Stand-in for the Unity engine.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
