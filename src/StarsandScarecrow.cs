@@ -29,7 +29,7 @@ namespace StarsandScarecrow
             Harmony.CreateAndPatchAll(typeof(StarsandScarecrow));
         }
 
-        public static Dictionary<int, bool> flees = new Dictionary<int, bool>();
+        public static Dictionary<(int, int), bool> flees = new Dictionary<(int, int), bool>();
 
         [HarmonyPostfix]
         [HarmonyPatch(typeof(ScoloManager), "Start")]
@@ -61,7 +61,7 @@ namespace StarsandScarecrow
                 {
                     var distToPart = (piece.transform.position - __instance.transform.position).sqrMagnitude;
                     var distToPlayer = (__instance.MainPlayer.transform.position - piece.transform.position).sqrMagnitude;
-                    int index = __instance.GetInstanceID();
+                    var index = (__instance.GetInstanceID(), piece.GetInstanceID());
 
                     // Distances are squared: 15000 is about 122 units from the trophy, 2000 about
                     // 45 units from trophy to player.
@@ -78,7 +78,7 @@ namespace StarsandScarecrow
                         __instance.brain.Settings.Detection.m_TargetSearchDelay = 10;
                         __instance.brain.Settings.Movement.MoveTo(difference, true, true, 100);
 
-                        // Marks the enemy as fleeing so the wider bands below keep it running
+                        // Marks the enemy as fleeing this trophy so the wider bands below keep it running
                         // after it leaves the inner band.
                         if (flees.ContainsKey(index))
                             flees[index] = true;
@@ -106,7 +106,7 @@ namespace StarsandScarecrow
                     }
                     else
                     {
-                        // Outside every band, or never fleeing, the flag is cleared and the
+                        // Outside this trophy's bands, or never fleeing it, the flag is cleared and the
                         // original Update runs.
                         if (flees.ContainsKey(index))
                             flees[index] = false;

@@ -71,6 +71,7 @@ public class PluginTests
     [Fact]
     public void OnlyAFleeingEnemyKeepsFleeingInTheOuterBand()
     {
+        new GameObject("SCOLO_TROPHY").AddComponent<BuildingPiece>().transform.position = new Vector3(900, 0, 0);
         new GameObject("SCOLO_TROPHY").AddComponent<BuildingPiece>();
         var fleeing = Scolo(100);
         fleeing.Update();
