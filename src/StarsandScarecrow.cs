@@ -52,9 +52,7 @@ namespace StarsandScarecrow
             if (gm == null)
                 gm = UnityEngine.Object.FindObjectOfType<GeneralManager>();
 
-            BuildingPiece[] bp = UnityEngine.Object.FindObjectsOfType<BuildingPiece>();
-            
-            foreach(var piece in bp)
+            foreach(var piece in UnityEngine.Object.FindObjectsOfType<BuildingPiece>())
             {
                 
                 if (piece.name.Contains("SCOLO_TROPHY"))
