@@ -42,7 +42,7 @@ namespace StarsandScarecrow
 
         [HarmonyPrefix]
         [HarmonyPatch(typeof(EnemyAI), "Update")]
-        public static bool EnemyAI(ref EnemyAI __instance)
+        public static bool Update(ref EnemyAI __instance)
         {
             // Returning false from a Harmony prefix skips the original Update, so dead enemies get
             // no AI tick at all.
